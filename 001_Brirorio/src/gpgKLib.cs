@@ -16,9 +16,9 @@ namespace Brirorio
     }
     public enum SubKeyGenTypes
     {
-        DSA_sign_only = 2,
-        Elgamal_encrypt_only = 4,
-        RSA_sign_only = 5,
+        DSA_sign_only = 3,
+        RSA_sign_only = 4,
+        Elgamal_encrypt_only = 5,
         RSA_encrypt_only = 6
     }
     public enum KeyTrusts
@@ -109,8 +109,9 @@ namespace Brirorio
         /// <returns>Initially sets the ProcessStartInfor Object</returns>
         private void initGPG_Process(string strCmd)
         {
-            // Setting Up the process start info object
-            ProcessStartInfo gpgPSI = new ProcessStartInfo(gpgEXEPath, strCmd);
+            // Setting Up the process start info object; the path goes without its quotes, and
+            // --no-tty keeps gpg's questions on the command fd when there is no terminal
+            ProcessStartInfo gpgPSI = new ProcessStartInfo(gpgEXEPath.Replace("\"", ""), "--no-tty " + strCmd);
             gpgPSI.UseShellExecute = false;
             gpgPSI.CreateNoWindow = true;
             gpgPSI.RedirectStandardInput = true;
@@ -176,7 +177,7 @@ namespace Brirorio
                 // by starting x at 1.
                 String pKey = ("pub:" + strPubKey[x]);
                 // Break the PGP KEY Info down into lines
-                string[] strOneKey = Regex.Split(pKey, "\r\n");
+                string[] strOneKey = Regex.Split(pKey, "\r?\n");
                 // Var for Key Index for sub keys
                 int i = 0;
                 // Process through a loop to process each PGP KEY
@@ -228,7 +229,7 @@ namespace Brirorio
             {
                 String sKey = ("sec" + strSecKey[x]);
                 // Break the PGP KEY Info down into lines
-                string[] strOneKey = Regex.Split(sKey, "\r\n");
+                string[] strOneKey = Regex.Split(sKey, "\r?\n");
                 // Process through a loop to process each PGP KEY
                 for (int y = 0; y <= strOneKey.Length - 1; y++)
                 {
@@ -557,7 +558,7 @@ namespace Brirorio
             // Status lines are mixed into standard output, so every line with "[GNUPG:]" is
             // dropped and the rest is rejoined with CRLF, which adds a trailing CRLF after the
             // last line.
-            string[] strStdLine = Regex.Split(strStdOut, "\r\n");
+            string[] strStdLine = Regex.Split(strStdOut, "\r?\n");
             string strStdOutFinal = "";
             // Final out work data
             for (int x = 0; x <= strStdLine.Length - 1; x++)

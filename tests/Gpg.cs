@@ -1,0 +1,43 @@
+using System;
+using System.IO;
+using Brirorio;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+namespace Tests
+{
+    /// <summary>
+    /// Gives each test its own keyring: a fresh GNUPGHOME that the gpg1 processes inherit.
+    /// </summary>
+    static class Gpg
+    {
+        public const string Exe = "/usr/bin/gpg1";
+        public static string Home;
+
+        public static string NewHome()
+        {
+            string home = Path.Combine(Path.GetTempPath(), "gpgk-" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(home);
+            Home = home;
+            Environment.SetEnvironmentVariable("GNUPGHOME", home);
+            return home;
+        }
+
+        public static gpgKLib NewKeyring()
+        {
+            return new gpgKLib(NewHome(), Exe);
+        }
+
+        /// <summary>Makes an RSA and RSA pair of 1024 bits and returns its primary key.</summary>
+        public static PGPKey MakePair(gpgKLib lib, string name, string passphrase)
+        {
+            lib.genNewGPGKey(name.ToLower() + "@example.org", name, passphrase, KeyGenTypes.RSAandRSA, KeyGenLengths.Size_1024);
+            foreach (PGPKey key in lib.PGPKC)
+            {
+                if (key.UserId.StartsWith(name + " ")) return key;
+            }
+            throw new Exception("no key for " + name);
+        }
+    }
+}
