@@ -19,6 +19,8 @@ namespace Tests
         {
             string home = Path.Combine(Path.GetTempPath(), "gpgk-" + Guid.NewGuid().ToString("N"));
             Directory.CreateDirectory(home);
+            // The folder holds gpg too, as the program's GPG folder holds gpg.exe.
+            File.Copy(Exe, Path.Combine(home, "gpg.exe"));
             Home = home;
             Environment.SetEnvironmentVariable("GNUPGHOME", home);
             return home;

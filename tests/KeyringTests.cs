@@ -64,7 +64,6 @@ namespace Tests
         public void OpensTheKeyringOfTheRegisteredInstallDirectory()
         {
             string dir = Gpg.NewHome();
-            File.Copy(Gpg.Exe, Path.Combine(dir, "gpg.exe"));
             Gpg.MakePair(new gpgKLib(dir, Gpg.Exe), "Alice", "pw1");
             RegistryKey rk = Registry.LocalMachine.CreateSubKey("SOFTWARE\\GNU\\GnuPG");
             try

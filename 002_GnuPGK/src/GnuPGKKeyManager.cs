@@ -819,29 +819,29 @@ namespace GnuPGK
 
 				if (args[2].Contains("recommended"))
 				{
-					genKeyType = Brirorio.KeyGenTypes.RecommendedSet;
+					genKeyType = Brirorio.KeyGenTypes.RSAandRSA;
 					// The length text is parsed and cast straight to the enum, so the caller must
 					// send the enum's numeric value.
 					genKeyLength = (Brirorio.KeyGenLengths)int.Parse(args[3]);
 				}
 				else if (args[2].Contains("Elg"))
 				{
-					genKeyType = Brirorio.KeyGenTypes.DSAandElg;
-					// The DSA-based types always use Key1024, whatever length was chosen.
-					genKeyLength = Brirorio.KeyGenLengths.Key1024;
+					genKeyType = Brirorio.KeyGenTypes.DSAandELG;
+					// The DSA-based types always use Size_1024, whatever length was chosen.
+					genKeyLength = Brirorio.KeyGenLengths.Size_1024;
 				}
 				else if (args[2].Contains("DSA"))
 				{
-					genKeyType = Brirorio.KeyGenTypes.DSASign;
-					genKeyLength = Brirorio.KeyGenLengths.Key1024;
+					genKeyType = Brirorio.KeyGenTypes.DSA;
+					genKeyLength = Brirorio.KeyGenLengths.Size_1024;
 				}
 				else
 				{
-					genKeyType = Brirorio.KeyGenTypes.RSASign;
+					genKeyType = Brirorio.KeyGenTypes.RSA;
 					genKeyLength = (Brirorio.KeyGenLengths)int.Parse(args[3]);
 				}
 
-				gpgLib.genNewGPGKey(args[0], args[1], args[6], genKeyType, genKeyLength, args[4], args[5]);
+				gpgLib.genNewGPGKey(args[1], args[0], args[4], genKeyType, genKeyLength, args[6], null);
 			}
 			catch (Exception exc)
 			{
