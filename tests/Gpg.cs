@@ -41,5 +41,16 @@ namespace Tests
             }
             throw new Exception("no key for " + name);
         }
+
+        /// <summary>Makes a pair in a keyring of its own and exports its public key to a file there.</summary>
+        public static string PublicKeyFile(string name, out PGPKey key)
+        {
+            gpgKLib lib = NewKeyring();
+            key = MakePair(lib, name, "pw");
+            key.Type = "pub";
+            string file = Path.Combine(Home, name.ToLower() + ".asc");
+            lib.exportKey(key, file);
+            return file;
+        }
     }
 }

@@ -54,11 +54,8 @@ namespace Tests
         [Fact]
         public void DeletesAPublicKey()
         {
-            gpgKLib lib = Gpg.NewKeyring();
-            PGPKey alice = Gpg.MakePair(lib, "Alice", "pw1");
-            alice.Type = "pub";
-            string file = System.IO.Path.Combine(Gpg.Home, "alice.asc");
-            lib.exportKey(alice, file);
+            PGPKey alice;
+            string file = Gpg.PublicKeyFile("Alice", out alice);
             gpgKLib bob = Gpg.NewKeyring();
             bob.importKey(file);
 

@@ -83,11 +83,8 @@ namespace Tests
         [Fact]
         public void ChangesTrust()
         {
-            gpgKLib alice = Gpg.NewKeyring();
-            PGPKey pair = Gpg.MakePair(alice, "Alice", "pw1");
-            pair.Type = "pub";
-            string publicFile = Path.Combine(Gpg.Home, "public.asc");
-            alice.exportKey(pair, publicFile);
+            PGPKey alice;
+            string publicFile = Gpg.PublicKeyFile("Alice", out alice);
 
             gpgKLib bob = Gpg.NewKeyring();
             bob.importKey(publicFile);

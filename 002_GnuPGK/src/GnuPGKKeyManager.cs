@@ -1211,9 +1211,12 @@ namespace GnuPGK
 		private void NoiGnuPGDoubleClick(object sender, EventArgs e)
 		{
 			// Show alone would bring the window back still minimized, so the state is set to
-			// Normal after it.
+			// Normal after it. Mono raises Resize in Show while the window is still minimized,
+			// which would hide it again, so Resize is not handled meanwhile.
+			Resize -= GnuPGKeyManagerResize;
 			Show();
 			WindowState = FormWindowState.Normal;
+			Resize += GnuPGKeyManagerResize;
 		}
 
 		private void ExitToolStripMenuItem1Click(object sender, EventArgs e)
@@ -1340,16 +1343,16 @@ namespace GnuPGK
 
 		private void keyManagerToolStripMenuItem_Click(object sender, EventArgs e)
 		{
-			Show();
+			NoiGnuPGDoubleClick(sender, e);
 		}
 
-		protected override void OnClosing(System.ComponentModel.CancelEventArgs e)
+		protected override void OnFormClosing(System.Windows.Forms.FormClosingEventArgs e)
 		{
-			base.OnClosing(e);
+			base.OnFormClosing(e);
 
-			// WinForms hands OnClosing a FormClosingEventArgs, so the cast gives access to
-			// CloseReason and lets a user close be told apart from a program exit.
-			System.Windows.Forms.FormClosingEventArgs fClose = (System.Windows.Forms.FormClosingEventArgs)e;
+			// OnFormClosing gets the CloseReason, which lets a user close be told apart from a
+			// program exit (Mono hands OnClosing a plain CancelEventArgs).
+			System.Windows.Forms.FormClosingEventArgs fClose = e;
 
 			if (fClose.CloseReason == CloseReason.UserClosing)
 			{
