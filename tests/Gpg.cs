@@ -1,4 +1,5 @@
 using System;
+using System.Diagnostics;
 using System.IO;
 using Brirorio;
 using Xunit;
@@ -40,6 +41,22 @@ namespace Tests
                 if (key.UserId.StartsWith(name + " ")) return key;
             }
             throw new Exception("no key for " + name);
+        }
+
+        /// <summary>What gpg1 itself prints on its status descriptor for those arguments.</summary>
+        public static string Status(string args)
+        {
+            ProcessStartInfo start = new ProcessStartInfo(Exe, "--batch --status-fd 1 " + args);
+            start.UseShellExecute = false;
+            start.RedirectStandardOutput = true;
+            start.RedirectStandardError = true;
+            using (Process gpg = Process.Start(start))
+            {
+                gpg.BeginErrorReadLine();
+                string output = gpg.StandardOutput.ReadToEnd();
+                gpg.WaitForExit();
+                return output;
+            }
         }
 
         /// <summary>Makes a pair in a keyring of its own and exports its public key to a file there.</summary>

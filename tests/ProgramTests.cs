@@ -37,6 +37,43 @@ namespace Tests
         }
 
         [Fact]
+        public void EncryptsTheFileGivenWithDashEThenEnds()
+        {
+            PGPKey alice = Gpg.MakePair(Gpg.NewKeyring(), "Alice", "pw1");
+            string plain = System.IO.Path.Combine(Gpg.Home, "report.txt");
+            System.IO.File.WriteAllText(plain, "quarterly numbers");
+            using (Process program = Ui.Start("-e", plain))
+            {
+                string encrypt = Window("Encrypt - " + plain);
+                Thread.Sleep(1000);
+                Ui.Xdotool("key --window " + encrypt + " space Return");
+                Assert.True(program.WaitForExit(30000));
+            }
+            Assert.Contains("ENC_TO " + alice.SubKeys[0].KeyId, Gpg.Status("--list-packets \"" + plain + ".pgp\""));
+        }
+
+        [Fact]
+        public void DecryptsTheFileGivenWithDashDThenEnds()
+        {
+            gpgKLib lib = Gpg.NewKeyring();
+            PGPKey alice = Gpg.MakePair(lib, "Alice", "pw1");
+            string plain = System.IO.Path.Combine(Gpg.Home, "report.txt");
+            System.IO.File.WriteAllText(plain, "quarterly numbers");
+            lib.encryptFile(plain, new System.Collections.Generic.List<PGPKey> { alice }, false);
+            System.IO.File.Delete(plain);
+            using (Process program = Ui.Start("-d", plain + ".pgp"))
+            {
+                string decrypt = Window("Decrypt File");
+                Thread.Sleep(1000);
+                Ui.Xdotool("mousemove --window " + decrypt + " 130 80 click 1");
+                Ui.Xdotool("type --window " + decrypt + " pw1");
+                Ui.Xdotool("key --window " + decrypt + " Return");
+                Assert.True(program.WaitForExit(30000));
+            }
+            Assert.Equal("quarterly numbers", System.IO.File.ReadAllText(plain));
+        }
+
+        [Fact]
         public void ShowsTheUsageForAnUnknownArgument()
         {
             Gpg.NewKeyring();

@@ -64,8 +64,13 @@ namespace Tests
                 }
                 done = true;
             }));
+            DateTime end = DateTime.Now.AddMinutes(2);
             while (!done)
             {
+                if (DateTime.Now > end)
+                {
+                    throw new TimeoutException("the forms did not finish");
+                }
                 Thread.Sleep(50);
                 foreach (Form form in OpenForms())
                 {
@@ -116,6 +121,12 @@ namespace Tests
                 all.AddRange(Descendants(child));
             }
             return all;
+        }
+
+        /// <summary>The form's control of that name, private ones too.</summary>
+        public static T Find<T>(Control form, string name) where T : Control
+        {
+            return Descendants(form).OfType<T>().First(control => control.Name == name);
         }
 
         public static Form[] OpenForms()

@@ -102,7 +102,7 @@ namespace GnuPGK
                     this.lstKeys.Items[0].Selected = true;
                 }
                 //has the secret key and the capability says this key is for signing or subkey is for signing
-                if ((curKey.HasSecret & curKey.Capability.Contains("s")) || (curKey.SubKeys[0].Capability.Contains("s")))
+                if ((curKey.HasSecret & curKey.Capability.Contains("s")) || (curKey.SubKeys.Count > 0 && curKey.SubKeys[0].Capability.Contains("s")))
                 {
                     // The "-->" separator is what btnOk_Click splits on to recover the key id, so
                     // a user id containing "-->" yields the wrong lookup key.
