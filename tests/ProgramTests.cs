@@ -8,11 +8,6 @@ namespace Tests
     /// <summary>The program itself, started with its command line on a display of its own.</summary>
     public class ProgramTests
     {
-        private static string Window(string title)
-        {
-            return Ui.Xdotool("search --sync --onlyvisible --name \"" + title + "\"").Split('\n')[0];
-        }
-
         [Fact]
         public void ImportsAKeyFileGivenOnTheCommandLineThenOpensTheKeyManager()
         {
@@ -23,11 +18,11 @@ namespace Tests
             {
                 try
                 {
-                    string message = Window("GnuPGk Import");
+                    string message = Ui.Window("GnuPGk Import");
                     lib.loadKeys();
                     Assert.Equal(bob.KeyId, lib.PGPKC[0].KeyId);
                     Ui.Xdotool("key --window " + message + " Return");
-                    Window("GnuPGK Key Manager");
+                    Ui.Window("GnuPGK Key Manager");
                 }
                 finally
                 {
@@ -44,7 +39,7 @@ namespace Tests
             System.IO.File.WriteAllText(plain, "quarterly numbers");
             using (Process program = Ui.Start("-e", plain))
             {
-                string encrypt = Window("Encrypt - " + plain);
+                string encrypt = Ui.Window("Encrypt - " + plain);
                 Thread.Sleep(1000);
                 Ui.Xdotool("key --window " + encrypt + " space Return");
                 Assert.True(program.WaitForExit(30000));
@@ -63,7 +58,7 @@ namespace Tests
             System.IO.File.Delete(plain);
             using (Process program = Ui.Start("-d", plain + ".pgp"))
             {
-                string decrypt = Window("Decrypt File");
+                string decrypt = Ui.Window("Decrypt File");
                 Thread.Sleep(1000);
                 Ui.Xdotool("mousemove --window " + decrypt + " 130 80 click 1");
                 Ui.Xdotool("type --window " + decrypt + " pw1");
@@ -81,7 +76,7 @@ namespace Tests
             {
                 try
                 {
-                    Window("GnuPGk Command Usage Options");
+                    Ui.Window("GnuPGk Command Usage Options");
                 }
                 finally
                 {
@@ -96,7 +91,7 @@ namespace Tests
             Gpg.NewKeyring();
             using (Process program = Ui.Start())
             {
-                string manager = Window("GnuPGK Key Manager");
+                string manager = Ui.Window("GnuPGK Key Manager");
                 Thread.Sleep(1000);
                 Ui.Xdotool("mousemove --window " + manager + " 25 12 click 1");
                 Thread.Sleep(1000);

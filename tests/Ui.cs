@@ -253,10 +253,10 @@ namespace Tests
             return Process.Start(start);
         }
 
-        /// <summary>Runs xdotool, e.g. to wait for a window of the program, and gives what it printed.</summary>
+        /// <summary>Runs xdotool, e.g. to find a window of the program, and gives what it printed.</summary>
         public static string Xdotool(string args)
         {
-            ProcessStartInfo start = new ProcessStartInfo("timeout", "30 xdotool " + args);
+            ProcessStartInfo start = new ProcessStartInfo("xdotool", args);
             start.UseShellExecute = false;
             start.RedirectStandardOutput = true;
             using (Process xdotool = Process.Start(start))
@@ -268,6 +268,28 @@ namespace Tests
                     throw new Exception("xdotool " + args + " failed");
                 }
                 return output;
+            }
+        }
+
+        /// <summary>Waits for the program's window of that title to show and gives its id.</summary>
+        public static string Window(string title)
+        {
+            DateTime end = DateTime.Now.AddSeconds(30);
+            while (true)
+            {
+                try
+                {
+                    return Xdotool("search --onlyvisible --name \"" + title + "\"").Split('\n')[0];
+                }
+                catch (Exception)
+                {
+                    // Not shown yet, or a window went away while xdotool looked at it.
+                    if (DateTime.Now > end)
+                    {
+                        throw;
+                    }
+                    Thread.Sleep(200);
+                }
             }
         }
     }
