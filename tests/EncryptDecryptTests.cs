@@ -12,9 +12,7 @@ namespace Tests
         /// <summary>A keyring with Alice's pair (passphrase "pw1") and Bob's public key, and a plain file.</summary>
         private static string AliceAndBob(out PGPKey alice, out PGPKey bob)
         {
-            string bobFile = Gpg.PublicKeyFile("Bob", out bob);
-            gpgKLib lib = Ui.NewKeyring();
-            lib.importKey(bobFile);
+            gpgKLib lib = Gpg.KeyringWithPublicKey("Bob", out bob);
             alice = Gpg.MakePair(lib, "Alice", "pw1");
             string plain = Path.Combine(Gpg.Home, "report.txt");
             File.WriteAllText(plain, "quarterly numbers");
@@ -211,13 +209,13 @@ namespace Tests
         {
             Ui.Run(() =>
             {
-                gpgKLib lib = Ui.NewKeyring();
+                gpgKLib lib = Gpg.NewKeyring();
                 lib.genNewGPGKey("carol@example.org", "Carol", "pw", KeyGenTypes.RSA, KeyGenLengths.Size_1024);
                 PGPKey carol = lib.PGPKC[0];
                 carol.Type = "pub";
                 string carolFile = Path.Combine(Gpg.Home, "carol.asc");
                 lib.exportKey(carol, carolFile);
-                lib = Ui.NewKeyring();
+                lib = Gpg.NewKeyring();
                 lib.importKey(carolFile);
                 PGPKey alice = Gpg.MakePair(lib, "Alice", "pw1");
                 globalVar.CurrentWorkingFile = "\"" + Path.Combine(Gpg.Home, "report.txt") + "\"";

@@ -23,6 +23,8 @@ namespace Tests
             // The folder holds gpg too, as the program's GPG folder holds gpg.exe.
             File.Copy(Exe, Path.Combine(home, "gpg.exe"));
             Home = home;
+            // The program's classes find their GPG folder there too.
+            GnuPGK.globalVar.GpgHome = "\"" + home + "\"";
             Environment.SetEnvironmentVariable("GNUPGHOME", home);
             return home;
         }
@@ -68,6 +70,15 @@ namespace Tests
             string file = Path.Combine(Home, name.ToLower() + ".asc");
             lib.exportKey(key, file);
             return file;
+        }
+
+        /// <summary>A new keyring holding only the public key of a pair made elsewhere.</summary>
+        public static gpgKLib KeyringWithPublicKey(string name, out PGPKey key)
+        {
+            string file = PublicKeyFile(name, out key);
+            gpgKLib lib = NewKeyring();
+            lib.importKey(file);
+            return lib;
         }
     }
 }

@@ -17,7 +17,7 @@ namespace Tests
         {
             Ui.Run(() =>
             {
-                PGPKey alice = Gpg.MakePair(Ui.NewKeyring(), "Alice", "pw1");
+                PGPKey alice = Gpg.MakePair(Gpg.NewKeyring(), "Alice", "pw1");
                 GnuPGKKeyManager manager = Ui.ShowKeyManager();
 
                 OLVListItem row = (OLVListItem)Assert.Single(manager.lstKeys.Items);
@@ -47,7 +47,7 @@ namespace Tests
         {
             Ui.Run(() =>
             {
-                Ui.NewKeyring();
+                Gpg.NewKeyring();
                 GnuPGKKeyManager manager = Ui.ShowKeyManager();
                 MakeKey(manager, "btnNewKey", "Rsarsa", 0);
                 MakeKey(manager, "makeNewToolStripMenuItem", "Dsaelg", 1);
@@ -70,7 +70,7 @@ namespace Tests
         {
             Ui.Run(() =>
             {
-                Ui.NewKeyring();
+                Gpg.NewKeyring();
                 GnuPGKKeyManager manager = Ui.ShowKeyManager();
                 Ui.Click(manager, "btnNewKey");
                 frmMakeKey form = Ui.Open<frmMakeKey>();
@@ -95,7 +95,7 @@ namespace Tests
         {
             Ui.Run(() =>
             {
-                gpgKLib lib = Ui.NewKeyring();
+                gpgKLib lib = Gpg.NewKeyring();
                 PGPKey alice = Gpg.MakePair(lib, "Alice", "pw1");
                 GnuPGKKeyManager manager = Ui.ShowKeyManager();
                 foreach (string passphrase in new[] { "wrong", "pw1" })
@@ -121,9 +121,7 @@ namespace Tests
             Ui.Run(() =>
             {
                 PGPKey bob;
-                string bobFile = Gpg.PublicKeyFile("Bob", out bob);
-                gpgKLib lib = Ui.NewKeyring();
-                lib.importKey(bobFile);
+                gpgKLib lib = Gpg.KeyringWithPublicKey("Bob", out bob);
                 PGPKey alice = Gpg.MakePair(lib, "Alice", "pw1");
                 lib.genNewSubKey(alice, SubKeyGenTypes.RSA_sign_only, KeyGenLengths.Size_1024, "pw1");
                 GnuPGKKeyManager manager = Ui.ShowKeyManager();
@@ -157,14 +155,14 @@ namespace Tests
         {
             Ui.Run(() =>
             {
-                gpgKLib other = Ui.NewKeyring();
+                gpgKLib other = Gpg.NewKeyring();
                 string alice = Gpg.MakePair(other, "Alice", "pw1").KeyId;
                 string bob = Gpg.MakePair(other, "Bob", "pw2").KeyId;
                 string files = Gpg.Home;
                 other.exportKey(other.PGPKC[alice], Path.Combine(files, "alice.asc"));
                 other.PGPKC[bob].Type = "pub";
                 other.exportKey(other.PGPKC[bob], Path.Combine(files, "bob.asc"));
-                Ui.NewKeyring();
+                Gpg.NewKeyring();
                 GnuPGKKeyManager manager = Ui.ShowKeyManager();
 
                 Ui.Files.Enqueue(Path.Combine(files, "bob.asc"));
@@ -194,8 +192,7 @@ namespace Tests
             Ui.Run(() =>
             {
                 PGPKey bob;
-                string bobFile = Gpg.PublicKeyFile("Bob", out bob);
-                Ui.NewKeyring().importKey(bobFile);
+                Gpg.KeyringWithPublicKey("Bob", out bob);
                 GnuPGKKeyManager manager = Ui.ShowKeyManager();
                 Assert.Equal("Unknown", Ui.Row(manager, bob.KeyId).SubItems[5].Text);
 
@@ -219,9 +216,7 @@ namespace Tests
             Ui.Run(() =>
             {
                 PGPKey bob;
-                string bobFile = Gpg.PublicKeyFile("Bob", out bob);
-                gpgKLib lib = Ui.NewKeyring();
-                lib.importKey(bobFile);
+                gpgKLib lib = Gpg.KeyringWithPublicKey("Bob", out bob);
                 PGPKey alice = Gpg.MakePair(lib, "Alice", "old");
                 string message = lib.encryptText("text", new List<PGPKey> { alice }, true);
                 GnuPGKKeyManager manager = Ui.ShowKeyManager();
@@ -252,7 +247,7 @@ namespace Tests
         {
             Ui.Run(() =>
             {
-                gpgKLib lib = Ui.NewKeyring();
+                gpgKLib lib = Gpg.NewKeyring();
                 GnuPGKKeyManager manager = Ui.ShowKeyManager();
                 PGPKey alice = Gpg.MakePair(lib, "Alice", "pw1");
                 Assert.Empty(manager.lstKeys.Items);
@@ -273,7 +268,7 @@ namespace Tests
         {
             Ui.Run(() =>
             {
-                Ui.NewKeyring();
+                Gpg.NewKeyring();
                 GnuPGKKeyManager manager = Ui.ShowKeyManager();
                 manager.Close();
                 Assert.False(manager.Visible);

@@ -55,9 +55,7 @@ namespace Tests
         public void DeletesAPublicKey()
         {
             PGPKey alice;
-            string file = Gpg.PublicKeyFile("Alice", out alice);
-            gpgKLib bob = Gpg.NewKeyring();
-            bob.importKey(file);
+            gpgKLib bob = Gpg.KeyringWithPublicKey("Alice", out alice);
 
             bob.deleteKey(bob.PGPKC[0], false);
             Assert.Empty(bob.PGPKC);

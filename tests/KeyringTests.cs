@@ -84,10 +84,7 @@ namespace Tests
         public void ChangesTrust()
         {
             PGPKey alice;
-            string publicFile = Gpg.PublicKeyFile("Alice", out alice);
-
-            gpgKLib bob = Gpg.NewKeyring();
-            bob.importKey(publicFile);
+            gpgKLib bob = Gpg.KeyringWithPublicKey("Alice", out alice);
             bob.changeTrust(bob.PGPKC[0], KeyTrusts.Marginal_3);
             Assert.Equal("Marginal", bob.PGPKC[0].Trust);
             bob.changeTrust(bob.PGPKC[0], KeyTrusts.Ultimate_5);

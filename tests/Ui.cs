@@ -170,14 +170,6 @@ namespace Tests
             return null;
         }
 
-        /// <summary>A fresh keyring that the program's classes find as their GPG folder.</summary>
-        public static gpgKLib NewKeyring()
-        {
-            gpgKLib lib = Gpg.NewKeyring();
-            globalVar.GpgHome = "\"" + Gpg.Home + "\"";
-            return lib;
-        }
-
         public static GnuPGKKeyManager ShowKeyManager()
         {
             globalVar.SelectedPgpKey = null;
