@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using Brirorio;
 using Xunit;
 
@@ -19,6 +20,8 @@ namespace Tests
 
             lib.encryptFile(plain, to, false, alice, "pw1");
             Assert.Equal("Alice <alice@example.org>", lib.findKeyFileEncryptedWith(plain + ".pgp"));
+            // gpg is not left waiting for a passphrase.
+            Assert.Throws<InvalidOperationException>(() => lib.PRCGPG.HasExited);
             File.Delete(plain);
             lib.decryptFile(plain + ".pgp", "pw1", false);
             Assert.Equal("quarterly numbers", File.ReadAllText(plain));
@@ -30,6 +33,16 @@ namespace Tests
             Assert.Equal("Output File already exists!", Assert.Throws<Exception>(() => lib.decryptFile(armored, plain, "pw1", false)).Message);
             lib.decryptFile(armored, plain, "pw1", true);
             Assert.Equal("quarterly numbers", File.ReadAllText(plain));
+
+            // A file cut short fails with gpg's error, and the caller gets it.
+            byte[] data = new byte[100000];
+            new Random(1).NextBytes(data);
+            File.WriteAllBytes(plain, data);
+            lib.encryptFile(plain, plain + ".gpg", to, false);
+            byte[] encrypted = File.ReadAllBytes(plain + ".gpg");
+            File.WriteAllBytes(plain + ".gpg", encrypted.Take(encrypted.Length / 2).ToArray());
+            Exception error = Assert.Throws<Exception>(() => lib.decryptFile(plain + ".gpg", plain + ".out", "pw1", false));
+            Assert.Contains("read error", error.Message);
         }
 
         [Fact]
@@ -80,7 +93,13 @@ namespace Tests
             Assert.StartsWith("-----BEGIN PGP MESSAGE-----", message);
             Assert.EndsWith("-----END PGP MESSAGE-----", message);
             Assert.Equal("Bob <bob@example.org>", lib.findKeyTextEncryptedWith(message));
+            Assert.Throws<InvalidOperationException>(() => lib.PRCGPG.HasExited);
             Assert.Equal("meet at noon", lib.decryptText(message, "pw2").Trim());
+
+            // A text larger than the pipes to and from gpg goes through whole.
+            byte[] data = new byte[300000];
+            new Random(1).NextBytes(data);
+            Assert.EndsWith("-----END PGP MESSAGE-----", lib.encryptText(Convert.ToBase64String(data), new List<PGPKey> { bob }, true));
         }
 
         [Fact]

@@ -9,7 +9,7 @@ using Xunit;
 namespace Tests
 {
     /// <summary>
-    /// Gives each test its own keyring: a fresh GNUPGHOME that the gpg1 processes inherit.
+    /// Gives each test its own keyring: a fresh GPG folder, as the program keeps beside itself.
     /// </summary>
     static class Gpg
     {
@@ -18,14 +18,14 @@ namespace Tests
 
         public static string NewHome()
         {
-            string home = Path.Combine(Path.GetTempPath(), "gpgk-" + Guid.NewGuid().ToString("N"));
+            // The folder above it takes the program where a test starts it.
+            string home = Path.Combine(Path.GetTempPath(), "gpgk" + Guid.NewGuid().ToString("N"), "GPG");
             Directory.CreateDirectory(home);
             // The folder holds gpg too, as the program's GPG folder holds gpg.exe.
             File.Copy(Exe, Path.Combine(home, "gpg.exe"));
             Home = home;
             // The program's classes find their GPG folder there too.
             GnuPGK.globalVar.GpgHome = "\"" + home + "\"";
-            Environment.SetEnvironmentVariable("GNUPGHOME", home);
             return home;
         }
 
@@ -48,7 +48,7 @@ namespace Tests
         /// <summary>What gpg1 itself prints on its status descriptor for those arguments.</summary>
         public static string Status(string args)
         {
-            ProcessStartInfo start = new ProcessStartInfo(Exe, "--batch --status-fd 1 " + args);
+            ProcessStartInfo start = new ProcessStartInfo(Exe, "--batch --homedir \"" + Home + "\" --status-fd 1 " + args);
             start.UseShellExecute = false;
             start.RedirectStandardOutput = true;
             start.RedirectStandardError = true;

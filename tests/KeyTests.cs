@@ -36,6 +36,12 @@ namespace Tests
             Assert.StartsWith("Bad Passphrase", error.Message);
             lib.loadKeys();
             Assert.Single(lib.PGPKC[pair.KeyId].SubKeys.Cast<PGPKey>());
+
+            // gpg ends without asking for the passphrase of a key with no secret part.
+            PGPKey bob;
+            lib = Gpg.KeyringWithPublicKey("Bob", out bob);
+            error = Assert.Throws<Exception>(() => lib.genNewSubKey(lib.PGPKC[0], SubKeyGenTypes.DSA_sign_only, KeyGenLengths.Size_1024, "pw"));
+            Assert.Equal("[gpgKLib]: gpg ended without [GNUPG:] GET_HIDDEN passphrase.enter", error.Message);
         }
 
         [Fact]

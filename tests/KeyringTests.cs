@@ -32,6 +32,10 @@ namespace Tests
             Assert.Contains("e", sub.Capability);
             Assert.Equal(key.UserId, sub.UserId);
             Assert.Equal(0, sub.KeyIndex);
+
+            // A user id holding "sec" stays one record of the secret key listing.
+            Gpg.MakePair(lib, "Secretary", "pw2");
+            Assert.Equal("sec/pub", lib.PGPKC[1].Type);
         }
 
         [Fact]

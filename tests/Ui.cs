@@ -235,12 +235,16 @@ namespace Tests
             Pump(() => manager.tslblStatus.Text == "Idle" && manager.lstKeys.Enabled);
         }
 
-        /// <summary>Starts the program itself with those arguments, on the test's keyring.</summary>
+        /// <summary>Starts a copy of the program beside the test's keyring with those arguments.</summary>
         public static Process Start(params string[] args)
         {
-            ProcessStartInfo start = new ProcessStartInfo("mono", "\"" + Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "GnuPGK.exe") + "\" " + string.Join(" ", args));
+            string folder = Path.GetDirectoryName(Gpg.Home);
+            foreach (string file in Directory.GetFiles(AppDomain.CurrentDomain.BaseDirectory))
+            {
+                File.Copy(file, Path.Combine(folder, Path.GetFileName(file)));
+            }
+            ProcessStartInfo start = new ProcessStartInfo("mono", "\"" + Path.Combine(folder, "GnuPGK.exe") + "\" " + string.Join(" ", args));
             start.UseShellExecute = false;
-            start.EnvironmentVariables["GNUPGHOME"] = Gpg.Home;
             start.EnvironmentVariables["MONO_IOMAP"] = "all";
             return Process.Start(start);
         }

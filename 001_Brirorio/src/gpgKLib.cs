@@ -41,6 +41,7 @@ namespace Brirorio
         private string gpgEXEPath;
         private PGPKeyCollection pgpKC;
         private Process prcGPG;
+        private string gpgError;
         public PGPKeyCollection PGPKC
         {
             get { return pgpKC; }
@@ -110,8 +111,11 @@ namespace Brirorio
         private void initGPG_Process(string strCmd)
         {
             // Setting Up the process start info object; the path goes without its quotes, and
-            // --no-tty keeps gpg's questions on the command fd when there is no terminal
-            ProcessStartInfo gpgPSI = new ProcessStartInfo(gpgEXEPath.Replace("\"", ""), "--no-tty " + strCmd);
+            // --no-tty keeps gpg's questions on the command fd when there is no terminal. The
+            // keyring is the home directory's; its backslashes become the platform's separators,
+            // as Mono does for the file name alone.
+            ProcessStartInfo gpgPSI = new ProcessStartInfo(gpgEXEPath.Replace("\"", ""), "--no-tty --homedir \"" +
+                gpgHomePath.Replace("\"", "").Replace('\\', Path.DirectorySeparatorChar) + "\" " + strCmd);
             gpgPSI.UseShellExecute = false;
             gpgPSI.CreateNoWindow = true;
             gpgPSI.RedirectStandardInput = true;
@@ -123,6 +127,7 @@ namespace Brirorio
             // read asynchronously.
             prcGPG.ErrorDataReceived += prcGPG_ErrorDataReceived;
             prcGPG.StartInfo = gpgPSI;
+            gpgError = null;
             prcGPG.Start();
             // Reading standard error asynchronously keeps gpg from blocking on a full error pipe
             // while the caller reads standard output.
@@ -132,17 +137,18 @@ namespace Brirorio
         /// Handles any error data received event fired when the Process encounters an error!
         /// This is better than that stdError because we check continuously for errors!
         /// </summary>
-        /// <returns>Interanlly Checks for an throws exceptions when an error is found.</returns>
+        /// <returns>Internally keeps the first error line for the caller's thread to throw; thrown here, on
+        /// a thread-pool thread, it would end the whole process.</returns>
         private void prcGPG_ErrorDataReceived(object sender, DataReceivedEventArgs e)
         {
             if (!String.IsNullOrEmpty(e.Data))
             {
                 string input = e.Data.ToString();
-                // Only lines containing lowercase "error" raise an exception; warnings and other
-                // messages are ignored.
-                if (input.Contains("error"))
+                // Only lines containing lowercase "error" count; warnings and other messages are
+                // ignored.
+                if (input.Contains("error") && gpgError == null)
                 {
-                    throw new Exception("[gpgKLib]: " + input);
+                    gpgError = "[gpgKLib]: " + input;
                 }
             }
         }
@@ -167,8 +173,9 @@ namespace Brirorio
             string strKeyRing = prcGPG.StandardOutput.ReadToEnd();
             // Close the process when we're done
             prcGPG.Close();
-            // Let's process the Key ring a bit!
-            string[] strPubKey = Regex.Split(strKeyRing, "pub:");
+            // Let's process the Key ring a bit! Records split only where a line starts, so a user id
+            // holding the record name stays in its record.
+            string[] strPubKey = Regex.Split(strKeyRing, "(?m)^pub:");
             // Process through a loop to identify each key
             for (int x = 1; x <= strPubKey.Length - 1; x++)
             {
@@ -223,7 +230,7 @@ namespace Brirorio
             // Close the process when we're done
             prcGPG.Close();
             // Let's process the Key ring a bit!
-            string[] strSecKey = Regex.Split(strKeyRing, "sec");
+            string[] strSecKey = Regex.Split(strKeyRing, "(?m)^sec");
             // Process through a loop to identify each key
             for (int x = 1; x <= strSecKey.Length - 1; x++)
             {
@@ -281,10 +288,17 @@ namespace Brirorio
             do
             {
                 // Once standard output reaches its end no new line is read, so strLine keeps its
-                // last value and the loop relies on the awaited text having already arrived.
+                // last value, which still answers an empty lineToLookFor; any other awaited text
+                // that has not arrived by then never will, and gpg's error, if any, is thrown.
                 if (!prcGPG.StandardOutput.EndOfStream)
                 {
                     strLine = prcGPG.StandardOutput.ReadLine();
+                }
+                else if (!strLine.Contains(lineToLookFor))
+                {
+                    prcGPG.WaitForExit();
+                    prcGPG.Close();
+                    throw new Exception(gpgError ?? "[gpgKLib]: gpg ended without " + lineToLookFor);
                 }
             } while (!strLine.Contains(lineToLookFor));
             return strLine;
@@ -321,6 +335,8 @@ namespace Brirorio
                 if (output.Contains("NO_SECKEY"))
                 {
                     //CANNOT FIND SECRET KEY!
+                    prcGPG.WaitForExit();
+                    prcGPG.Close();
                     return strKey;
                 }
                 if (output.Contains("ENC_TO"))
@@ -350,6 +366,10 @@ namespace Brirorio
                     }
                 }
             }
+            // gpg waits for the passphrase; the end of its input ends it.
+            prcGPG.StandardInput.Close();
+            prcGPG.WaitForExit();
+            prcGPG.Close();
             return strKey;
         }
         /// <summary>
@@ -387,6 +407,8 @@ namespace Brirorio
                 if (output.Contains("NO_SECKEY"))
                 {
                     //CANNOT FIND SECRET KEY!
+                    prcGPG.WaitForExit();
+                    prcGPG.Close();
                     return strKey;
                 }
                 if (output.Contains("ENC_TO"))
@@ -411,6 +433,8 @@ namespace Brirorio
                     }
                 }
             }
+            prcGPG.WaitForExit();
+            prcGPG.Close();
             return strKey;
         }
         /// <summary>
@@ -523,6 +547,11 @@ namespace Brirorio
             // WaitForExit lets gpg finish writing the output file before this method returns.
             prcGPG.WaitForExit();
             prcGPG.Close();
+            // An error line from gpg, e.g. a read error in a file cut short, fails the call.
+            if (gpgError != null)
+            {
+                throw new Exception(gpgError);
+            }
         }
         /// <summary>
         /// This method decrypts a supplied PGP Text Block
@@ -555,6 +584,12 @@ namespace Brirorio
 
             // Grab Standard output work data
             String strStdOut = prcGPG.StandardOutput.ReadToEnd();
+            prcGPG.WaitForExit();
+            prcGPG.Close();
+            if (gpgError != null)
+            {
+                throw new Exception(gpgError);
+            }
             // Status lines are mixed into standard output, so every line with "[GNUPG:]" is
             // dropped and the rest is rejoined with CRLF, which adds a trailing CRLF after the
             // last line.
@@ -645,7 +680,9 @@ namespace Brirorio
                 }
             }
             // The plaintext is sent only after the passphrase exchange, because gpg reads both
-            // from the same standard input.
+            // from the same standard input. Standard output is read meanwhile, so that neither
+            // side waits on a full pipe.
+            System.Threading.Tasks.Task<string> stdOut = prcGPG.StandardOutput.ReadToEndAsync();
             prcGPG.StandardInput.WriteLine(strTextToEncrypt);
             // Flush IO
             prcGPG.StandardInput.Flush();
@@ -653,7 +690,7 @@ namespace Brirorio
             prcGPG.StandardInput.Close();
 
             // Grab Standard output work data
-            String strStdOut = prcGPG.StandardOutput.ReadToEnd();
+            String strStdOut = stdOut.Result;
             // Pick off our encrypted text
             int intStartIndex = strStdOut.IndexOf("-----BEGIN PGP MESSAGE-----");
             // 25 is the length of "-----END PGP MESSAGE-----", so the end index points just past
@@ -1002,6 +1039,10 @@ namespace Brirorio
             // Respond
             prcGPG.WaitForExit();
             prcGPG.Close();
+            if (gpgError != null)
+            {
+                throw new Exception(gpgError);
+            }
             // Reload Keys to update keyring
             loadKeys();
         }
@@ -1133,6 +1174,7 @@ namespace Brirorio
                 // Without --batch gpg asks delete_key.okay, answered with "y".
                 readResponse("[GNUPG:] GET_BOOL delete_key.okay");
                 prcGPG.StandardInput.WriteLine("y");
+                prcGPG.WaitForExit();
                 prcGPG.Close();
             }
             // Reload Keys
@@ -1161,7 +1203,8 @@ namespace Brirorio
             readResponse("[GNUPG:] GET_LINE keyedit.prompt");
             // Without "save" the removal would be thrown away when the editor ends.
             prcGPG.StandardInput.WriteLine("save");
-            // Process closed.
+            // Process closed once gpg has saved.
+            prcGPG.WaitForExit();
             prcGPG.Close();
             // Reload Keys
             loadKeys();
