@@ -948,8 +948,11 @@ namespace Brirorio
             prcGPG.StandardInput.WriteLine("Passphrase: " + strPassPhrase);
             prcGPG.StandardInput.WriteLine("%commit");
             // KEY_CREATED shows generation is done; waiting for it keeps loadKeys from reading the
-            // keyring too early.
+            // keyring too early. gpg then reads on for more parameters, so the end of its input
+            // ends it, and it is waited for before the keys are reloaded.
             string output = readResponse("[GNUPG:] KEY_CREATED");
+            prcGPG.StandardInput.Close();
+            prcGPG.WaitForExit();
             prcGPG.Close();
             // Reload Keys
             loadKeys();
