@@ -108,8 +108,9 @@ namespace Tests
                 gpgKLib lib = new gpgKLib(Gpg.Home, Gpg.Exe);
                 lib.encryptFile(plain, new[] { alice }.ToList(), false);
                 File.WriteAllText(plain, "changed");
+                lib.changePassphrase(alice, "pw1", "p|w1");
                 GnuPGKKeyManager manager = Ui.ShowKeyManager();
-                foreach (string passphrase in new[] { "", "wrong", "pw1" })
+                foreach (string passphrase in new[] { "", "wrong", "p|w1" })
                 {
                     Ui.Answers.Enqueue(DialogResult.Yes);
                     Ui.Files.Enqueue(plain + ".pgp");
@@ -165,13 +166,20 @@ namespace Tests
                 Assert.False(encrypt.chkTextOutput.Enabled);
                 Check(encrypt, alice);
                 Ok(encrypt, "btnOk");
-                Assert.StartsWith("-----BEGIN PGP MESSAGE-----", Clipboard.GetText());
+                string message = Clipboard.GetText();
+                Assert.StartsWith("-----BEGIN PGP MESSAGE-----", message);
 
                 Ui.Click(manager, "decryptClipboardToolStripMenuItem");
                 frmDecrypt decrypt = Ui.Open<frmDecrypt>();
                 decrypt.txtPassphrase.Text = "pw1";
                 Ok(decrypt, "btnDecrypt");
                 Assert.Equal("meet at noon", Clipboard.GetText().Trim());
+
+                // Cancelled, it leaves the clipboard as it was.
+                Clipboard.SetText(message);
+                Ui.Click(manager, "decryptClipboardToolStripMenuItem1");
+                Ok(Ui.Open<frmDecrypt>(), "btnCancel");
+                Assert.Equal(message, Clipboard.GetText());
 
                 Clipboard.Clear();
                 Ui.Click(manager, "decryptClipboardToolStripMenuItem1");
@@ -217,8 +225,19 @@ namespace Tests
                 lib.exportKey(carol, carolFile);
                 lib = Gpg.NewKeyring();
                 lib.importKey(carolFile);
-                PGPKey alice = Gpg.MakePair(lib, "Alice", "pw1");
                 globalVar.CurrentWorkingFile = "\"" + Path.Combine(Gpg.Home, "report.txt") + "\"";
+
+                // Carol's public key alone gives no key to sign with.
+                frmEncrypt unsigned = new frmEncrypt();
+                unsigned.blnCloseOnFin = false;
+                unsigned.Show();
+                unsigned.lstKeys.Items[0].Checked = true;
+                Ui.Find<CheckBox>(unsigned, "chkSign").Checked = true;
+                Ui.Find<Button>(unsigned, "btnOk").PerformClick();
+                Assert.Equal(new[] { "No key to sign with!" }, Ui.Messages);
+                Assert.False(unsigned.IsDisposed);
+
+                PGPKey alice = Gpg.MakePair(lib, "Alice", "pw1");
                 frmEncrypt form = new frmEncrypt();
                 form.blnCloseOnFin = false;
                 form.Show();

@@ -18,8 +18,9 @@ namespace Tests
 
         public static string NewHome()
         {
-            // The folder above it takes the program where a test starts it.
-            string home = Path.Combine(Path.GetTempPath(), "gpgk" + Guid.NewGuid().ToString("N"), "GPG");
+            // The folder above it takes the program where a test starts it; its name holds "-i",
+            // as a switch does.
+            string home = Path.Combine(Path.GetTempPath(), "gpgk-" + Guid.NewGuid().ToString("N") + "-install", "GPG");
             Directory.CreateDirectory(home);
             // The folder holds gpg too, as the program's GPG folder holds gpg.exe.
             File.Copy(Exe, Path.Combine(home, "gpg.exe"));

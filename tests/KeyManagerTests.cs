@@ -37,7 +37,8 @@ namespace Tests
             form.txtEmail.Text = name.ToLower() + "@example.org";
             form.cmbKeyType.SelectedIndex = keyType;
             form.cmbKeyLength.SelectedIndex = 0;
-            form.txtPassphrase.Text = form.txtConfirmPassphrase.Text = "pw";
+            // The passphrase holds the '|' that the worker's fields were once joined with.
+            form.txtPassphrase.Text = form.txtConfirmPassphrase.Text = "p|w";
             form.btnOk.PerformClick();
             Ui.Idle(manager);
         }
@@ -96,9 +97,9 @@ namespace Tests
             Ui.Run(() =>
             {
                 gpgKLib lib = Gpg.NewKeyring();
-                PGPKey alice = Gpg.MakePair(lib, "Alice", "pw1");
+                PGPKey alice = Gpg.MakePair(lib, "Alice", "p|w1");
                 GnuPGKKeyManager manager = Ui.ShowKeyManager();
-                foreach (string passphrase in new[] { "wrong", "pw1" })
+                foreach (string passphrase in new[] { "wrong", "p|w1" })
                 {
                     Ui.Click(manager, "addKeyToSelectedToolStripMenuItem");
                     frmMakeSubKey form = Ui.Open<frmMakeSubKey>();
@@ -145,6 +146,10 @@ namespace Tests
                 Ui.Answers.Enqueue(DialogResult.Yes);
                 Ui.Click(manager, "deleteKeyToolStripMenuItem");
                 Assert.Empty(manager.lstKeys.Items);
+                // With no key left to select, these do nothing.
+                Ui.Click(manager, "btnDeleteKey");
+                Ui.Click(manager, "addKeyToSelectedToolStripMenuItem");
+                Assert.True(manager.lstKeys.Enabled);
                 Assert.Equal(new[] { "Are you sure you want to delete this Public Key?", "Are you sure you want to delete this subkey?",
                     "Are you sure you want to delete this Secret Key Pair?" }, Ui.Messages);
             });

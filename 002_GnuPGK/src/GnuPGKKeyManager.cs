@@ -803,9 +803,9 @@ namespace GnuPGK
 		{
 			try
 			{
-				// The worker argument is one string joined with '|'. No field, passphrase
-				// included, may contain '|', or every later index shifts.
-				string[] args = e.Argument.ToString().Split(char.Parse("|"));
+				// The worker argument is the fields as an array, so a passphrase may hold any
+				// character.
+				string[] args = (string[])e.Argument;
 				Brirorio.gpgKLib gpgLib = new Brirorio.gpgKLib(globalVar.GpgHome);
 				Brirorio.KeyGenTypes genKeyType;
 				Brirorio.KeyGenLengths genKeyLength;
@@ -871,6 +871,11 @@ namespace GnuPGK
 		{
 			BrightIdeasSoftware.OLVListItem selectedItem =
                 (BrightIdeasSoftware.OLVListItem)(lstKeys.SelectedItem);
+			// No row is selected in an empty list: there is nothing to delete.
+			if (selectedItem == null)
+			{
+				return;
+			}
 			Brirorio.PGPKey thePGPKey = (Brirorio.PGPKey)selectedItem.RowObject;
 			try
 			{
@@ -957,6 +962,10 @@ namespace GnuPGK
 		{
 			BrightIdeasSoftware.OLVListItem selectedItem =
                 (BrightIdeasSoftware.OLVListItem)(lstKeys.SelectedItem);
+			if (selectedItem == null)
+			{
+				return;
+			}
 			Brirorio.PGPKey thePGPKey = (Brirorio.PGPKey)selectedItem.RowObject;
 			// The trust level number from the trust form is cast straight to KeyTrusts, so it must
 			// match that enum's values.
@@ -983,6 +992,10 @@ namespace GnuPGK
 		{
 			BrightIdeasSoftware.OLVListItem selectedItem =
                 (BrightIdeasSoftware.OLVListItem)(lstKeys.SelectedItem);
+			if (selectedItem == null)
+			{
+				return;
+			}
 			Brirorio.PGPKey thePGPKey = (Brirorio.PGPKey)selectedItem.RowObject;
 			try
 			{
@@ -1006,6 +1019,11 @@ namespace GnuPGK
 			guiAble(false);
 			BrightIdeasSoftware.OLVListItem selectedItem =
                 (BrightIdeasSoftware.OLVListItem)(lstKeys.SelectedItem);
+			if (selectedItem == null)
+			{
+				guiAble(true);
+				return;
+			}
 			Brirorio.PGPKey thePGPKey = (Brirorio.PGPKey)selectedItem.RowObject;
 			// The subkey form and bwMakeSubKey_DoWork both read the parent key from
 			// globalVar.SelectedPgpKey, not from the list.
@@ -1017,7 +1035,11 @@ namespace GnuPGK
 		private void detailsToolStripMenuItem_Click(object sender, EventArgs e)
 		{
 			// Details shows the key last stored in globalVar.SelectedPgpKey by a selection change
-			// or the subkey menu.
+			// or the subkey menu; with an empty keyring none has been yet.
+			if (globalVar.SelectedPgpKey == null)
+			{
+				return;
+			}
 			frmKeyDetails frmKeyDetails = new frmKeyDetails(globalVar.SelectedPgpKey);
 			frmKeyDetails.Show();
 		}
@@ -1057,7 +1079,7 @@ namespace GnuPGK
 			{
 				// Field order: type number, length number, expiry, passphrase. The first two are
 				// cast straight to enums.
-				string[] args = e.Argument.ToString().Split(char.Parse("|"));
+				string[] args = (string[])e.Argument;
 				Brirorio.gpgKLib gpgLib = new Brirorio.gpgKLib(globalVar.GpgHome);
 				//args(0) = intkeytype
 				//args(1) = keylength
@@ -1273,6 +1295,7 @@ namespace GnuPGK
 			if (Clipboard.ContainsText())
 			{
 				globalVar.StrTextToEncryptDecrypt = Clipboard.GetText();
+				globalVar.StrEncryptDecryptResult = "";
 				frmEncrypt frmEncrypt = new frmEncrypt();
 				// The text is encrypted from globalVar.StrTextToEncryptDecrypt rather than a file.
 				// Text output is forced on and locked so the result can go back to the clipboard.
@@ -1312,6 +1335,7 @@ namespace GnuPGK
 			if (Clipboard.ContainsText())
 			{
 				globalVar.StrTextToEncryptDecrypt = Clipboard.GetText();
+				globalVar.StrEncryptDecryptResult = "";
 				frmDecrypt frmDecrypt = new frmDecrypt();
 				frmDecrypt.blnDecryptFile = false;
 				frmDecrypt.blnCloseOnFin = false;
@@ -1338,7 +1362,12 @@ namespace GnuPGK
 
 		private void decrypt_FormClosed(object sender, FormClosedEventArgs e)
 		{
-			Clipboard.SetText(globalVar.StrEncryptDecryptResult);
+			try
+			{
+				// SetText throws on a null or empty string, and that case is ignored here.
+				Clipboard.SetText(globalVar.StrEncryptDecryptResult);
+			}
+			catch { }
 		}
 
 		private void keyManagerToolStripMenuItem_Click(object sender, EventArgs e)
@@ -1397,6 +1426,7 @@ namespace GnuPGK
 			if (Clipboard.ContainsText())
 			{
 				globalVar.StrTextToEncryptDecrypt = Clipboard.GetText();
+				globalVar.StrEncryptDecryptResult = "";
 				frmEncrypt frmEncrypt = new frmEncrypt();
 				frmEncrypt.blnEncryptFile = false;
 				frmEncrypt.chkTextOutput.Checked = true;
@@ -1422,6 +1452,7 @@ namespace GnuPGK
 			if (Clipboard.ContainsText())
 			{
 				globalVar.StrTextToEncryptDecrypt = Clipboard.GetText();
+				globalVar.StrEncryptDecryptResult = "";
 				frmDecrypt frmDecrypt = new frmDecrypt();
 				frmDecrypt.blnDecryptFile = false;
 				frmDecrypt.blnCloseOnFin = false;

@@ -14,14 +14,15 @@ namespace GnuPGK
         [STAThread]
         static void Main()
         {
-            // Element 0 is the program path, so a length above 1 means at least one user argument.
+            // Element 0 is the program path, so a length above 1 means at least one user argument,
+            // and the switches are looked for from element 1.
             string[] args = Environment.GetCommandLineArgs();
 
             if (args.Length > 1)
             {
                 // The bound stops one short of the end, so args[++x] always has a file name to
                 // read after a switch.
-                for (int x = 0; x < args.Length - 1; x++)
+                for (int x = 1; x < args.Length - 1; x++)
                 {
                     if (args[x].Contains("-d"))
                     {

@@ -73,10 +73,9 @@ namespace GnuPGK
             {
                 if (blnDecryptFile)
                 {
-                    // The passphrase and output path travel as one "passphrase|path" string and
-                    // are split on '|' in bwDecrypt_DoWork, so a passphrase containing '|' would
-                    // be split wrongly.
-                    bwDecrypt.RunWorkerAsync(this.txtPassphrase.Text + "|" + this.txtOutputFile.Text);
+                    // The passphrase and output path travel as an array, so either may hold any
+                    // character.
+                    bwDecrypt.RunWorkerAsync(new String[] { this.txtPassphrase.Text, this.txtOutputFile.Text });
                     guiAble(false);
 
                 }
@@ -118,9 +117,9 @@ namespace GnuPGK
             }
         }
 
-        private delegate void updateProgressDelegate(int intValue);
+        private delegate void updateProgressDelegate(long intValue);
 
-        private void updateProgress(int intValue)
+        private void updateProgress(long intValue)
         {
             if (this.InvokeRequired)
             {
@@ -181,15 +180,15 @@ namespace GnuPGK
                     }
                     
                     System.Threading.Thread.Sleep(100);
+                    // The standard handle is the process's own, and is not closed here.
                     IntPtr f = GetStdHandle(-10);
                     GetFileSize(f, out sNewFileSize);
-                    CloseHandle(f);
                     // The size shown is the output file's length as written so far, read again
                     // every 100 ms; an exception (e.g. the file not created yet) is swallowed and
                     // the loop polls again.
                     sNewFileSize = new FileInfo(sFileName).Length;
-                    //Convert the incoming data to an integer, and send it to updateProgress
-                    updateProgress(Convert.ToInt32(sNewFileSize));
+                    //Send the size to updateProgress
+                    updateProgress(sNewFileSize);
 
                 }
                 catch
@@ -205,7 +204,7 @@ namespace GnuPGK
                 // Set on the worker thread before the progress poller starts, so elapsed time
                 // counts from here, including time the overwrite prompt is open.
                 dtTimeStarted = DateTime.Now;
-                String[] Args = e.Argument.ToString().Split(Char.Parse("|"));
+                String[] Args = (String[])e.Argument;
                 String sPassPhrase = Args[0];
                 String sOutputFile = Args[1];
                 bool errorExitCode = false;

@@ -44,7 +44,7 @@ namespace GnuPGK
         internal static extern IntPtr GetStdHandle(Int32 nStdHandle);
         [DllImport("kernel32.dll", SetLastError = true)]
         static extern Boolean CloseHandle(IntPtr handle);
-        private delegate void updateProgressDelegate(Int32 intValue);
+        private delegate void updateProgressDelegate(Int64 intValue);
         public string _outputString = "";
         public string _errorString = "";
         public bool blnCloseOnFin = true;
@@ -139,8 +139,13 @@ namespace GnuPGK
             enObj.signingKeyPassphrase = txtPassphrase.Text;
             if (chkSign.Checked)
             {
-                // Index 1 is the key id after the "-->" separator added in listKeys; this throws
-                // if the combo has no entries.
+                // Index 1 is the key id after the "-->" separator added in listKeys; with no
+                // entries there is no key to sign with.
+                if (cmbSigningKeys.Items.Count == 0)
+                {
+                    globalVar.ErrorMsg("No key to sign with!");
+                    return;
+                }
                 enObj.KeyToSignWith = gpgLib.PGPKC[Regex.Split(cmbSigningKeys.Text, "-->")[1]];
             }
 
@@ -257,7 +262,7 @@ namespace GnuPGK
         /// Marshals onto the UI thread when called from the poller; exceptions from Invoke, such as
         /// after the form has closed, are dropped.
         /// </summary>
-        private void updateProgress(Int32 intValue)
+        private void updateProgress(Int64 intValue)
         {
             if (this.InvokeRequired == true)
             {
@@ -332,18 +337,14 @@ namespace GnuPGK
                     System.Threading.Thread.Sleep(100);
                     // The handle comes from the standard input slot and the size read into
                     // lngMyNumber is overwritten just below, so the size shown always comes from
-                    // FileInfo on the output file.
+                    // FileInfo on the output file. The handle is the process's own and stays open.
                     f = GetStdHandle(-10);
                     GetFileSize(f, out lngMyNumber);
-                    CloseHandle(f);
                     // The output file may not exist yet in the first polls; the exception is
                     // swallowed by the empty catch and the loop simply tries again after the next
                     // sleep.
                     lngMyNumber = new System.IO.FileInfo(strOutputFile.Replace("\"", "")).Length;
-                    // Convert.ToInt32 throws OverflowException once the output passes int.MaxValue
-                    // (about 2 GB); the catch swallows it, so the label stops updating for larger
-                    // outputs.
-                    updateProgress(System.Convert.ToInt32(lngMyNumber));
+                    updateProgress(lngMyNumber);
                 
                 }
                 catch

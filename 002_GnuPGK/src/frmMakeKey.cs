@@ -52,8 +52,8 @@ namespace GnuPGK
                 // key length, passphrase, confirmation, expire date.
                 blnStarted = true;
                 GnuPGKKeyManager.staticVar.tslblStatus.Text = "Making Key...";
-                GnuPGKKeyManager.staticVar.bwMakeKey.RunWorkerAsync(txtRealName.Text + "|" + txtEmail.Text + "|" + cmbKeyType.Text + "|" +
-                    cmbKeyLength.Text + "|" + txtPassphrase.Text + "|" + txtConfirmPassphrase.Text + "|" + txtExpireDate.Text);
+                GnuPGKKeyManager.staticVar.bwMakeKey.RunWorkerAsync(new string[] { txtRealName.Text, txtEmail.Text, cmbKeyType.Text,
+                    cmbKeyLength.Text, txtPassphrase.Text, txtConfirmPassphrase.Text, txtExpireDate.Text });
                 this.Close();
             }
             else

@@ -49,7 +49,7 @@ namespace GnuPGK
                 // passphrase.
                 blnStarted = true;
                 GnuPGKKeyManager.staticVar.tslblStatus.Text = "Making Sub Key...";
-                GnuPGKKeyManager.staticVar.bwMakeSubKey.RunWorkerAsync(intKeyType + "|" + cmbKeyLength.Text + "|" + txtExpireDate.Text + "|" + txtPassphrase.Text);
+                GnuPGKKeyManager.staticVar.bwMakeSubKey.RunWorkerAsync(new string[] { intKeyType.ToString(), cmbKeyLength.Text, txtExpireDate.Text, txtPassphrase.Text });
                 this.Close();
             }
             else
