@@ -135,7 +135,8 @@ namespace Tests
             {
                 Form[] forms = new Form[Application.OpenForms.Count];
                 ((ICollection)Application.OpenForms).CopyTo(forms, 0);
-                return forms;
+                // A form that closed meanwhile on the forms' thread leaves its place empty.
+                return Array.FindAll(forms, form => form != null);
             }
             catch (Exception)
             {
