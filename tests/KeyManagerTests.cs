@@ -37,7 +37,7 @@ namespace Tests
             form.txtEmail.Text = name.ToLower() + "@example.org";
             form.cmbKeyType.SelectedIndex = keyType;
             form.cmbKeyLength.SelectedIndex = 0;
-            // The passphrase holds the '|' that the worker's fields were once joined with.
+            // A passphrase may hold '|', as any other character.
             form.txtPassphrase.Text = form.txtConfirmPassphrase.Text = "p|w";
             form.btnOk.PerformClick();
             Ui.Idle(manager);
