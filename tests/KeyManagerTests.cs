@@ -52,7 +52,7 @@ namespace Tests
                 GnuPGKKeyManager manager = Ui.ShowKeyManager();
                 MakeKey(manager, "btnNewKey", "Rsarsa", 0);
                 MakeKey(manager, "makeNewToolStripMenuItem", "Dsaelg", 1);
-                MakeKey(manager, "aseToolStripMenuItem", "Dsa", 2);
+                MakeKey(manager, "makeNewKeyToolStripMenuItem", "Dsa", 2);
                 MakeKey(manager, "btnNewKey", "Rsa", 3);
 
                 Assert.Empty(Ui.Messages);

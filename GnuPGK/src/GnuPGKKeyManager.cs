@@ -39,7 +39,7 @@ namespace GnuPGK
             this.colCreation = new BrightIdeasSoftware.OLVColumn();
             this.colExpireDate = new BrightIdeasSoftware.OLVColumn();
             this.cmnuLstKeys = new System.Windows.Forms.ContextMenuStrip(this.components);
-            this.aseToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
+            this.makeNewKeyToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
             this.addKeyToSelectedToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
             this.editPassphrToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
             this.deleteToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
@@ -182,7 +182,7 @@ namespace GnuPGK
             // cmnuLstKeys
             // 
             this.cmnuLstKeys.Items.AddRange(new System.Windows.Forms.ToolStripItem[] {
-            this.aseToolStripMenuItem,
+            this.makeNewKeyToolStripMenuItem,
             this.addKeyToSelectedToolStripMenuItem,
             this.editPassphrToolStripMenuItem,
             this.deleteToolStripMenuItem,
@@ -190,12 +190,12 @@ namespace GnuPGK
             this.cmnuLstKeys.Name = "cmnuLstKeys";
             this.cmnuLstKeys.Size = new System.Drawing.Size(183, 114);
             // 
-            // aseToolStripMenuItem
+            // makeNewKeyToolStripMenuItem
             // 
-            this.aseToolStripMenuItem.Name = "aseToolStripMenuItem";
-            this.aseToolStripMenuItem.Size = new System.Drawing.Size(182, 22);
-            this.aseToolStripMenuItem.Text = "Make New";
-            this.aseToolStripMenuItem.Click += new System.EventHandler(this.aseToolStripMenuItem_Click);
+            this.makeNewKeyToolStripMenuItem.Name = "makeNewKeyToolStripMenuItem";
+            this.makeNewKeyToolStripMenuItem.Size = new System.Drawing.Size(182, 22);
+            this.makeNewKeyToolStripMenuItem.Text = "Make New";
+            this.makeNewKeyToolStripMenuItem.Click += new System.EventHandler(this.makeNewKeyToolStripMenuItem_Click);
             // 
             // addKeyToSelectedToolStripMenuItem
             // 
@@ -620,7 +620,7 @@ namespace GnuPGK
 		private ToolStripMenuItem addKeyToSelectedToolStripMenuItem;
 		private ToolStripMenuItem deleteToolStripMenuItem;
 		private ToolStripMenuItem editPassphrToolStripMenuItem;
-		private ToolStripMenuItem aseToolStripMenuItem;
+		private ToolStripMenuItem makeNewKeyToolStripMenuItem;
 		private ToolStripMenuItem detailsToolStripMenuItem;
 		private BrightIdeasSoftware.OLVColumn colType;
 		private BrightIdeasSoftware.OLVColumn colSize;
@@ -660,11 +660,11 @@ namespace GnuPGK
 		{
 			lstKeys.CanExpandGetter = delegate(object x)
 									  {
-										  Brirorio.PGPKey pgpKeys = (Brirorio.PGPKey)x;
+										  Brirorio.PGPKey pgpKey = (Brirorio.PGPKey)x;
 										  // Only keys with at least one subkey show an expand
 										  // arrow. ChildrenGetter below is then asked for those
 										  // subkeys.
-										  if (pgpKeys.SubKeys.Count > 0)
+										  if (pgpKey.SubKeys.Count > 0)
 										  {
 											  return true;
 										  }
@@ -673,8 +673,8 @@ namespace GnuPGK
 									  };
 			lstKeys.ChildrenGetter = delegate(object x)
 										 {
-											 Brirorio.PGPKey pgpKeys = (Brirorio.PGPKey)x;
-											 return new ArrayList(pgpKeys.SubKeys);
+											 Brirorio.PGPKey pgpKey = (Brirorio.PGPKey)x;
+											 return new ArrayList(pgpKey.SubKeys);
 										 };
 			colUserId.ImageGetter = delegate(object x)//Icon Aspect
 									{
@@ -1066,7 +1066,7 @@ namespace GnuPGK
 			deleteSelectedKey();
 		}
 
-		private void aseToolStripMenuItem_Click(object sender, EventArgs e)
+		private void makeNewKeyToolStripMenuItem_Click(object sender, EventArgs e)
 		{
 			guiAble(false);
 			frmMakeKey frmMakeKey = new frmMakeKey();

@@ -207,7 +207,7 @@ namespace GnuPGK
                 String[] Args = (String[])e.Argument;
                 String sPassPhrase = Args[0];
                 String sOutputFile = Args[1];
-                bool errorExitCode = false;
+                bool blnOverwrite = false;
                 // The overwrite answer is passed to decryptFile as its last argument; answering No
                 // returns before the progress worker starts, and the dialog then closes through
                 // RunWorkerCompleted.
@@ -216,16 +216,16 @@ namespace GnuPGK
                     DialogResult x = MessageBox.Show("File Exists! Do you want to overwrite?", "Output File Exists", MessageBoxButtons.YesNo, MessageBoxIcon.Error);
                     if (x == DialogResult.Yes)
                     {
-                        errorExitCode = true;
+                        blnOverwrite = true;
                     }
                     else
                     {
-                        errorExitCode = false;
+                        blnOverwrite = false;
                         return;
                     }
                 }
                 bwDecryptProgress.RunWorkerAsync(sOutputFile);
-                gpgLib.decryptFile(globalVar.CurrentWorkingFile, sOutputFile, sPassPhrase, errorExitCode);
+                gpgLib.decryptFile(globalVar.CurrentWorkingFile, sOutputFile, sPassPhrase, blnOverwrite);
             }
             catch (Exception x)
             {

@@ -320,7 +320,7 @@ namespace GnuPGK
             string strOutputFile = workerArgs.OutputFile;
             string strOrigSize = new System.IO.FileInfo(workerArgs.FileToEncrypt.Replace("\"", "")).Length.ToString();
             long lngOrigFileSize = Int64.Parse(strOrigSize);
-            long lngMyNumber = 0;
+            long lngEncryptedSoFar = 0;
 
 
             IntPtr f;
@@ -336,15 +336,15 @@ namespace GnuPGK
 
                     System.Threading.Thread.Sleep(100);
                     // The handle comes from the standard input slot and the size read into
-                    // lngMyNumber is overwritten just below, so the size shown always comes from
-                    // FileInfo on the output file. The handle is the process's own and stays open.
+                    // lngEncryptedSoFar is overwritten just below, so the size shown always comes
+                    // from FileInfo on the output file. The handle is the process's own and stays open.
                     f = GetStdHandle(-10);
-                    GetFileSize(f, out lngMyNumber);
+                    GetFileSize(f, out lngEncryptedSoFar);
                     // The output file may not exist yet in the first polls; the exception is
                     // swallowed by the empty catch and the loop simply tries again after the next
                     // sleep.
-                    lngMyNumber = new System.IO.FileInfo(strOutputFile.Replace("\"", "")).Length;
-                    updateProgress(lngMyNumber);
+                    lngEncryptedSoFar = new System.IO.FileInfo(strOutputFile.Replace("\"", "")).Length;
+                    updateProgress(lngEncryptedSoFar);
                 
                 }
                 catch
