@@ -143,7 +143,7 @@ namespace Brirorio
         {
             if (!String.IsNullOrEmpty(e.Data))
             {
-                string input = e.Data.ToString();
+                string input = e.Data;
                 // Only lines containing lowercase "error" count; warnings and other messages are
                 // ignored.
                 if (input.Contains("error") && gpgError == null)
@@ -558,8 +558,6 @@ namespace Brirorio
         /// </summary>
         public string decryptText(string strTextToDecrypt, string strPassphrase)
         {
-            // Work date
-            string returnString = null;
             // Get check for password stuff
             string output = "";
             // Setting up the gpgKeyId we'll do this to make sure we have a private key
@@ -603,9 +601,7 @@ namespace Brirorio
                     strStdOutFinal = strStdOutFinal + strStdLine[x] + "\r\n";
                 }
             }
-            
-            returnString = strStdOutFinal;
-            return returnString;
+            return strStdOutFinal;
         }
         /// <summary>
         /// This method encrypts a supplied text block, to the from the supplied List<PGPKeys>.
@@ -631,8 +627,6 @@ namespace Brirorio
         /// <returns>A string containing the signed, encrypted string with ascii-armoring on.</returns>
         public string encryptText(string strTextToEncrypt, List<PGPKey> EncryptingKeys, Boolean blnAlwaysTrust, PGPKey SigningKey, string strPassphrase)
         {
-            // Work date
-            string returnString = null;
             // Initial Command
             string strGPGCmd = " --command-fd 0 --status-fd 1 --logger-fd 2 --armor";
             // Encrypt TO the keys we're supplied
@@ -703,8 +697,7 @@ namespace Brirorio
             // All output has already been read, so WaitForExit cannot block on a full output pipe.
             prcGPG.WaitForExit();
             prcGPG.Close();
-            returnString = strEncText;
-            return returnString;
+            return strEncText;
         }
         /// <summary>
         /// This method encrypts a supplied File, to the from the supplied List<PGPKeys>.

@@ -773,8 +773,7 @@ namespace GnuPGK
 			// onto the UI thread, because the list may only be touched there.
 			if (InvokeRequired)
 			{
-				object[] args = new object[0];
-				Invoke(new getSelectedItemDelegate(getSelectedItem), args);
+				Invoke(new getSelectedItemDelegate(getSelectedItem));
             }
 			else
 			{
@@ -1381,9 +1380,7 @@ namespace GnuPGK
 
 			// OnFormClosing gets the CloseReason, which lets a user close be told apart from a
 			// program exit (Mono hands OnClosing a plain CancelEventArgs).
-			System.Windows.Forms.FormClosingEventArgs fClose = e;
-
-			if (fClose.CloseReason == CloseReason.UserClosing)
+			if (e.CloseReason == CloseReason.UserClosing)
 			{
 				// A close from the title bar or Alt+F4 is cancelled and the form is only hidden,
 				// so the tray icon and the process stay alive. Exit goes through

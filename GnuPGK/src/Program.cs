@@ -95,8 +95,7 @@ namespace GnuPGK
         /// </summary>
         private static void showUsageOptions()
         {
-            string strUsageMsg = null;
-            strUsageMsg = "See Usage Options Below:" + System.Environment.NewLine + System.Environment.NewLine;
+            string strUsageMsg = "See Usage Options Below:" + System.Environment.NewLine + System.Environment.NewLine;
             strUsageMsg = strUsageMsg + "GnuPGk.exe -d  <fileToDecrypt> = Decrypt Specified GPG File" + System.Environment.NewLine;
             strUsageMsg = strUsageMsg + "GnuPGk.exe -e  <fileToEncrypt> = Encrypt Specified File" + System.Environment.NewLine;
             strUsageMsg = strUsageMsg + "GnuPGk.exe -i  <keyFileToImport> = Import Specified Key File" + System.Environment.NewLine;

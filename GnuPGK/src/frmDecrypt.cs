@@ -125,8 +125,7 @@ namespace GnuPGK
             {
                 try
                 {
-                    object[] parms = new object[] { intValue };
-                    this.Invoke(new updateProgressDelegate(updateProgress), parms);
+                    this.Invoke(new updateProgressDelegate(updateProgress), intValue);
                 }
                 catch
                 {

@@ -269,9 +269,7 @@ namespace GnuPGK
                 
                 try
                 {
-                    object[] MyArray1 = new object[1];
-                    MyArray1[0] = intValue;
-                    this.Invoke(new updateProgressDelegate(this.updateProgress), MyArray1);
+                    this.Invoke(new updateProgressDelegate(this.updateProgress), intValue);
                 }
                 catch
                 {
@@ -318,8 +316,7 @@ namespace GnuPGK
             DoEncryptObj workerArgs = (DoEncryptObj)e.Argument;
 
             string strOutputFile = workerArgs.OutputFile;
-            string strOrigSize = new System.IO.FileInfo(workerArgs.FileToEncrypt.Replace("\"", "")).Length.ToString();
-            long lngOrigFileSize = Int64.Parse(strOrigSize);
+            long lngOrigFileSize = new System.IO.FileInfo(workerArgs.FileToEncrypt.Replace("\"", "")).Length;
             long lngEncryptedSoFar = 0;
 
 
