@@ -1121,7 +1121,7 @@ namespace Brirorio
             output = readResponse("").ToLower();
 
             // Ultimate trust makes gpg ask for extra confirmation, answered with "yes".
-            if (trust == 5)
+            if (keyTrust == KeyTrusts.Ultimate_5)
             {
                 prcGPG.StandardInput.WriteLine("yes");
             }
