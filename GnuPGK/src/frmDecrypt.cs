@@ -107,13 +107,13 @@ namespace GnuPGK
 
         private void btnBrowse_Click(object sender, EventArgs e)
         {
-            SaveFileDialog x = new SaveFileDialog();
-            x.Filter = "All files (*.*)|*.*";
-            x.ShowDialog();
+            SaveFileDialog sfd = new SaveFileDialog();
+            sfd.Filter = "All files (*.*)|*.*";
+            sfd.ShowDialog();
             // FileNames is empty when the dialog is cancelled, so the current output path is kept.
-            if (x.FileNames.Length > 0)
+            if (sfd.FileNames.Length > 0)
             {
-                this.txtOutputFile.Text = x.FileName;
+                this.txtOutputFile.Text = sfd.FileName;
             }
         }
 
@@ -212,8 +212,8 @@ namespace GnuPGK
                 // RunWorkerCompleted.
                 if (File.Exists(sOutputFile))
                 {
-                    DialogResult x = MessageBox.Show("File Exists! Do you want to overwrite?", "Output File Exists", MessageBoxButtons.YesNo, MessageBoxIcon.Error);
-                    if (x == DialogResult.Yes)
+                    DialogResult result = MessageBox.Show("File Exists! Do you want to overwrite?", "Output File Exists", MessageBoxButtons.YesNo, MessageBoxIcon.Error);
+                    if (result == DialogResult.Yes)
                     {
                         blnOverwrite = true;
                     }
